@@ -141,6 +141,7 @@ public class CalibrationController : MonoBehaviour
         if (go != null)
         {
             var tmpText = go.GetComponent<TMPro.TMP_Text>();
+            tmpText.text = new[] { "intro", "right eye", "left eye", "both eyes" }[calibrationStage];
         }
     }
 

@@ -1,6 +1,7 @@
 // The jobs, run through the scripts as the host example joins them. The devices' state is
 // static, so the tests run one at a time.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using TiltFive;
 using UnityEngine;
@@ -45,6 +46,20 @@ public class JobTests
             Assert.Equal($"active: stage{i % 3 + 2}Instructions LECorners", Active(scene));
             Assert.Equal(eyes[i], Glasses.EyeMode);
         }
+    }
+
+    [Fact]
+    public void TheStatusTextNamesTheStage()
+    {
+        var scene = new Scene();
+        var shown = new List<string> { scene.StatusText.text };
+        for (int i = 0; i < 4; i++)
+        {
+            scene.Frame("1 0 0 0 0");
+            scene.Frame("");
+            shown.Add(scene.StatusText.text);
+        }
+        Assert.Equal(new[] { "intro", "right eye", "left eye", "both eyes", "right eye" }, shown);
     }
 
     [Fact]
