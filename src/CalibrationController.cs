@@ -69,12 +69,12 @@ public class CalibrationController : MonoBehaviour
         if ((TryGetButton(WandButton.One,
             out bool oneDown, ControllerIndex.Right, PlayerIndex.One)
             && TryGetButton(WandButton.Two,
-            out bool fourDown, ControllerIndex.Right, PlayerIndex.One)) &&
-            (oneDown | fourDown))
+            out bool twoDown, ControllerIndex.Right, PlayerIndex.One)) &&
+            (oneDown | twoDown))
         {
 
             // Rotational adjustments
-            int buttonDelta = (oneDown ? 1 : 0) + (fourDown ? -1 : 0);
+            int buttonDelta = (oneDown ? 1 : 0) + (twoDown ? -1 : 0);
 
             // In stage 3 either button quits the application instead of rolling.
             switch (calibrationStage)
